@@ -1,0 +1,286 @@
+using UnityEngine;
+
+public class granular2019_c1 : MonoBehaviour
+{
+
+	public AudioSource aud;
+	public AudioClip sound;
+	bool fadeSound;
+	bool firstTime;
+	bool endOfPiece;
+	int startTimeMin;
+	int clipLength;
+	public AudioReverbZone reverbZone;
+	public GameObject rz;
+	string soundName;
+	float volumeMin;
+	float volumeMax;
+	float thisVolume;
+	int startTime = 1;
+	int playTime = 22050;
+	float[] pitches = new float[31];
+	int pitchInc = 1;
+	int pitchMin;
+	int pitchMax = 4;
+	float incHF = .01f;
+	float rzHF = .1f;
+	float incDT = .01f;
+	float rzDT = .5f;
+	int incR = 10;
+	int rzR = 200;
+	bool haveSaidEnd;
+
+	// Use this for initialization
+	void Start()
+	{
+		firstTime = true;
+
+		aud = gameObject.AddComponent<AudioSource>();
+
+		if (name == "Grain_c1")
+		{
+			fadeSound = true;
+			soundName = "1a";
+			sound = (AudioClip)Resources.Load("Sounds/sounds-for-granular2019_c");
+			aud.clip = sound;
+			startTimeMin = 1;
+			startTime = startTimeMin;
+			clipLength = sound.samples;
+			volumeMin = .5f;
+			volumeMax = .95f;
+		}
+		else if (name == "Grain_c2")
+		{
+			fadeSound = true;
+			soundName = "2a";
+			sound = (AudioClip)Resources.Load("Sounds/sounds-for-granular2019_c");
+			aud.clip = sound;
+			startTimeMin = 1;
+			startTime = startTimeMin;
+			clipLength = sound.samples;
+			volumeMin = .5f;
+			volumeMax = .95f;
+		}
+		else if (name == "Grain_c3")
+		{
+			fadeSound = true;
+			soundName = "3a";
+			sound = (AudioClip)Resources.Load("Sounds/sounds-for-granular2019_c");
+			aud.clip = sound;
+			startTimeMin = 1;
+			startTime = startTimeMin;
+			clipLength = sound.samples;
+			volumeMin = .5f;
+			volumeMax = .95f;
+		}
+		else if (name == "Grain_c4")
+		{
+			fadeSound = true;
+			soundName = "4a";
+			sound = (AudioClip)Resources.Load("Sounds/sounds-for-granular2019_c");
+			aud.clip = sound;
+			startTimeMin = 1;
+			startTime = startTimeMin;
+			clipLength = sound.samples;
+			volumeMin = .5f;
+			volumeMax = .95f;
+		}
+
+		aud.playOnAwake = false;
+		aud.maxDistance = 5555;
+		aud.minDistance = 5555;
+		aud.loop = false;
+		aud.dopplerLevel = 0;
+		aud.spatialBlend = 1;
+		aud.pitch = 1;
+
+		pitches[0] = .125f;
+		pitches[1] = .125f;
+		pitches[2] = .25f;
+		pitches[3] = .5f;
+		pitches[4] = .5625f;
+		pitches[5] = 1;
+		pitches[6] = .625f;
+		pitches[7] = .666f;
+		pitches[8] = .7f;
+		pitches[9] = .75f;
+		pitches[10] = 1;
+		pitches[11] = .8335f;
+		pitches[12] = 1;
+		pitches[13] = 1.125f;
+		pitches[14] = 1;
+		pitches[15] = 1.25f;
+		pitches[16] = 1.333f;
+		pitches[17] = 1.4f;
+		pitches[18] = 1.5f;
+		pitches[19] = 1;
+		pitches[20] = 1.667f;
+		pitches[21] = 2;
+		pitches[22] = 2.25f;
+		pitches[23] = 2;
+		pitches[24] = 2.5f;
+		pitches[25] = 2.666f;
+		pitches[26] = 2.8f;
+		pitches[27] = 3f;
+		pitches[28] = 2;
+		pitches[29] = 3.332f;
+		pitches[30] = 4f;
+
+		rz = GameObject.Find("Reverb Zone");
+		reverbZone = rz.GetComponent<AudioReverbZone>();
+		reverbZone.enabled = true;
+
+		reverbZone.reverbPreset = AudioReverbPreset.User;
+
+		reverbZone.minDistance = 10000;
+		reverbZone.maxDistance = 20000;
+
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		if (!endOfPiece)
+		{
+			reverbAnimator();
+			playGrains();
+		}
+		else
+		{
+			aud.Stop();
+			if (!haveSaidEnd)
+			{
+				Debug.Log(soundName + " HAS FINISHED, AT  "
+						  + Time.time.ToString() + " SECONDS SINCE STARTUP");
+				haveSaidEnd = true;
+			}
+		}
+	}
+
+
+	void playGrains()
+	{
+		if (!aud.isPlaying)
+		{
+
+			if (pitchMax > 29 || (pitchMin < 1 && !firstTime))
+			{
+				pitchInc *= -1;
+			}
+			pitchMin += pitchInc;
+			pitchMax += pitchInc;
+			Debug.Log(soundName + " pitchMin: " + pitchMin.ToString() + ", pitchMax: " + pitchMax.ToString());
+			if (!firstTime)
+			{
+				startTime += (int)Random.Range(882000, 1323000);
+				aud.pitch = pitches[Random.Range(pitchMin, pitchMax)];
+				if (aud.pitch > .5)
+				{
+					playTime = (int)Random.Range(1323000, 2646000);
+				}
+				else
+				{
+					playTime = (int)Random.Range(44100, 220500);
+				}
+			}
+			else
+			{
+				startTime = 1;
+				aud.pitch = pitches[Random.Range(pitchMin, pitchMax)];
+				if (aud.pitch > .5)
+				{
+					playTime = (int)Random.Range(1323000, 2646000);
+				}
+				else
+				{
+					playTime = (int)Random.Range(44100, 220500);
+				}
+			}
+
+			aud.timeSamples = startTime;
+
+			thisVolume = Random.Range(volumeMin, volumeMax);
+
+			if (fadeSound)
+			{
+				aud.volume = 0;
+			}
+			else
+			{
+				aud.volume = thisVolume;
+			}
+
+			if (startTime < clipLength)
+			{
+				aud.Play();
+			}
+			else
+			{
+				endOfPiece = true;
+			}
+
+			if (firstTime)
+			{
+				firstTime = false;
+			}
+
+
+		}
+		if (aud.isPlaying)
+		{
+			if (fadeSound)
+			{
+				if (aud.timeSamples <= ((startTime) + (playTime * .5f)) && aud.volume < volumeMax)
+				{
+					aud.volume += .01f;
+				}
+				if (aud.timeSamples > ((startTime) + (playTime * .5f)))
+				{
+					aud.volume -= .01f;
+				}
+			}
+
+			if (aud.timeSamples > (startTime + playTime))
+			{
+				aud.Stop();
+				aud.volume = 0;
+			}
+		}
+	}
+
+	void reverbAnimator()
+	{
+		rzHF += incHF;
+		if (rzHF <= .1f)
+		{
+			incHF *= -1;
+		}
+		if (rzHF >= 2f)
+		{
+			incHF *= -1;
+		}
+		reverbZone.decayHFRatio = rzHF;
+
+		rzDT += incDT;
+		if (rzDT <= .1f)
+		{
+			incDT *= -1;
+		}
+		if (rzDT >= 20)
+		{
+			incDT *= -1;
+		}
+		reverbZone.decayTime = rzDT;
+
+		rzR += incR;
+		if (rzR <= -1000)
+		{
+			incR *= -1;
+		}
+		if (rzR >= 1000)
+		{
+			incR *= -1;
+		}
+		reverbZone.reverb = rzR;
+	}
+}
