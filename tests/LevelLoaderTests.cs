@@ -33,7 +33,8 @@ public class LevelLoaderTests
         Assert.NotSame(loader, newLoader);
         Assert.NotSame(voice, GameObject.Find("Grain_c1"));
         GameObject newVoice = Assert.Single(new[] { "Grain_c1", "Grain_d1", "Grain_f1", "Grain_g1", "Grain1" }.Select(GameObject.Find).Where(found => found != null));
-        Assert.True(newVoice.GetComponent<AudioSource>().isPlaying);
+        // granular2019_d ends at 180 seconds since startup, long past by now: its voices stop at once.
+        Assert.Equal(newVoice.name != "Grain_d1", newVoice.GetComponent<AudioSource>().isPlaying);
 
         while (Time.time < switched + 7 * 60)
         {
