@@ -154,6 +154,11 @@ public class granular2019_g : MonoBehaviour
         {
             startTime = Random.Range(1, clipLength);
 
+            if (aud.pitch < 0.5f)       //the last grain's halving was for that grain alone
+            {
+                playTime *= 2;
+            }
+
             playTime = playTime + Random.Range((1 * 4410), (10 * 4410));  //set a time to play a grain for
             if (playTime < (60 * 44100) * 3)
             {

@@ -34,6 +34,7 @@ public class granular_synthesis4a : MonoBehaviour
     private string soundName;
     private float volumeMin;
     private float volumeMax;
+    private float thisVolume;
 
     private int pitchCounter;
     private int beatCounter;
@@ -209,7 +210,7 @@ public class granular_synthesis4a : MonoBehaviour
 
             }
 
-            volumeMax = Random.Range(volumeMin,volumeMax);
+            thisVolume = Random.Range(volumeMin,volumeMax);
 
             if (fadeSound == true)          //if a grain can fade in and out
             {
@@ -218,7 +219,7 @@ public class granular_synthesis4a : MonoBehaviour
 
             else                            //if not, it has to have a volume
             {
-                aud.volume = volumeMax;
+                aud.volume = thisVolume;
             }
 
             aud.Play();
@@ -231,7 +232,7 @@ public class granular_synthesis4a : MonoBehaviour
             {
                 if (aud.timeSamples <= startTime + (playTime * 0.5f) )
                 {
-                    if (aud.volume < volumeMax)
+                    if (aud.volume < thisVolume)
                     {
                         aud.volume += 0.01f;
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -155,7 +156,7 @@ public class PieceTests
         Load(4);
         // The loader would switch to another piece long before these voices finish.
         GameObject.Find("Level Loader").GetComponent<RandomLoadLevel>().enabled = false;
-        PlayUntil("(2a|3a) HAS FINISHED", 2, 3 * 3600);
+        PlayUntil("HAS FINISHED", 3, 8 * 3600);
 
         Assert.All(Lines("1a playing g2 "), line => Assert.InRange(float.Parse(line.Split(' ')[^1]), 0, 1));
         Assert.All(Lines("3a playing g2 "), line => Assert.InRange(float.Parse(line.Split(' ')[^1]), 2, 4));
@@ -163,8 +164,9 @@ public class PieceTests
         {
             int[] playTimes = Lines(voice + " playing g2 ").Select(line => int.Parse(line.Split(' ')[6])).ToArray();
             Assert.All(playTimes.Skip(1).Zip(playTimes), pair => Assert.True(pair.First > pair.Second && pair.First < 3 * 60 * 44100));
-            Assert.Single(Lines(voice + " HAS FINISHED"));
         }
+        // 1a's play time is halved for a grain under pitch 0.5, and that grain's alone: the voice ends too.
+        Assert.All(new[] { "1a", "2a", "3a" }, voice => Assert.Single(Lines(voice + " HAS FINISHED")));
     }
 
     [Fact]
@@ -173,10 +175,18 @@ public class PieceTests
         Load(5);
         switcher grains = GameObject.Find("Grains").GetComponent<switcher>();
         granular_synthesis4a[] voices = Voices<granular_synthesis4a>("Grain1", "Grain2", "Grain3", "Grain4");
+        List<float> volumes = new List<float>();
         while (!grains.end && Time.time < 400)
         {
             Player.Step(1 / 60f);
+            if (voices[3].aud.isPlaying)
+            {
+                volumes.Add(voices[3].aud.volume);
+            }
         }
+        // Each of Grain4's grains draws its volume from 0.5 to 0.75 anew, to the end.
+        Assert.All(volumes, volume => Assert.InRange(volume, 0.5f, 0.75f));
+        Assert.Contains(volumes.Skip(volumes.Count / 2), volume => volume > 0.6f);
         int start = (int)typeof(granular_synthesis4a).GetField("startTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(voices[2]);
         Assert.True(start > voices[2].aud.clip.samples);
 
