@@ -165,15 +165,15 @@ public class granular2019_c : MonoBehaviour
 
 			if (!firstTime)
 			{
-				startTime += (int)Random.Range(882000, 1323000);
+				startTime += Random.Range(882000, 1323000);
 				aud.pitch = pitches[Random.Range(0, 30)];
 				if (aud.pitch > .5)
 				{
-					playTime = (int)Random.Range(1323000, 2646000);
+					playTime = Random.Range(1323000, 2646000);
 				}
 				else
 				{
-					playTime = (int)Random.Range(44100, 220500);
+					playTime = Random.Range(44100, 220500);
 				}
 			}
 			else
@@ -182,11 +182,11 @@ public class granular2019_c : MonoBehaviour
 				aud.pitch = pitches[Random.Range(0, 12)];
 				if (aud.pitch > .5)
 				{
-					playTime = (int)Random.Range(1323000, 2646000);
+					playTime = Random.Range(1323000, 2646000);
 				}
 				else
 				{
-					playTime = (int)Random.Range(44100, 220500);
+					playTime = Random.Range(44100, 220500);
 				}
 			}
 

@@ -172,15 +172,15 @@ public class granular2019_c1 : MonoBehaviour
 			Debug.Log(soundName + " pitchMin: " + pitchMin.ToString() + ", pitchMax: " + pitchMax.ToString());
 			if (!firstTime)
 			{
-				startTime += (int)Random.Range(882000, 1323000);
+				startTime += Random.Range(882000, 1323000);
 				aud.pitch = pitches[Random.Range(pitchMin, pitchMax)];
 				if (aud.pitch > .5)
 				{
-					playTime = (int)Random.Range(1323000, 2646000);
+					playTime = Random.Range(1323000, 2646000);
 				}
 				else
 				{
-					playTime = (int)Random.Range(44100, 220500);
+					playTime = Random.Range(44100, 220500);
 				}
 			}
 			else
@@ -189,11 +189,11 @@ public class granular2019_c1 : MonoBehaviour
 				aud.pitch = pitches[Random.Range(pitchMin, pitchMax)];
 				if (aud.pitch > .5)
 				{
-					playTime = (int)Random.Range(1323000, 2646000);
+					playTime = Random.Range(1323000, 2646000);
 				}
 				else
 				{
-					playTime = (int)Random.Range(44100, 220500);
+					playTime = Random.Range(44100, 220500);
 				}
 			}
 

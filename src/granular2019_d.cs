@@ -169,14 +169,14 @@ public class granular2019_d : MonoBehaviour
 			pitchCounter++;
 			beatCounter++;
 			aud.clip = sound;
-			startTime += (int)Random.Range(44, 88200);
+			startTime += Random.Range(44, 88200);
 
 			if (startTime > clipLength)
 			{
 				startTime = 1;
 			}
 
-			playTime = (int)Random.Range(44, 22050);
+			playTime = Random.Range(44, 22050);
 
 			aud.timeSamples = startTime;
 

@@ -187,9 +187,9 @@ public class granular2019_f : MonoBehaviour
 			pitchMax += pitchInc;
 
 			beatCounter++;
-			startTime += (int)Random.Range(1, 441);
+			startTime += Random.Range(1, 441);
 
-			playTime = (int)Random.Range(44, 264600);
+			playTime = Random.Range(44, 264600);
 
 
 			aud.timeSamples = startTime;
