@@ -197,7 +197,7 @@ public class granular2019_g : MonoBehaviour
                 }
 
                 aud.Play();
-                Debug.Log(soundName + " playing " + aud.clip + " at " + startTime + " for " + playTime + " at pitch " + aud.pitch); ;
+                Debug.Log(soundName + " playing " + aud.clip + " at " + startTime + " for " + playTime + " at pitch " + aud.pitch);
 
             }
 
